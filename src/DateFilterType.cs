@@ -51,4 +51,12 @@ namespace ECBatch
             return new DateFilterType(sDisplayName, DateFilter);
         }
     }
+
+    public enum enumDateFilterType
+    {
+        Ignore,
+        SinceLastConversion,
+        CreationDate,
+        ModificationDate
+    }
 }
