@@ -263,7 +263,7 @@ namespace ECBatch
             string userDataPath = Directory.GetParent(System.Environment.GetFolderPath(
                 System.Environment.SpecialFolder.ApplicationData)).FullName;
 
-            if (Environment.OSVersion.Version.Major >= 6)
+            if (Environment.OSVersion.Platform == PlatformID.Win32NT && Environment.OSVersion.Version.Major >= 6)
             {
                 userDataPath = Directory.GetParent(userDataPath).ToString();
             }

@@ -100,7 +100,7 @@ namespace ECBatch
         private string sOriginalFilePrefix = "";
         private Label label22;
         private ComboBox ddlProfile;
-        private readonly string _profilesFolder = Common.getUserFolderPath() + "\\.easycopy" + "\\profiles";
+        private readonly string _profilesFolder = Path.Combine(Common.getUserFolderPath(), ".easycopy", "profiles");
         private DateTime LastConvertionDate;
         private string sParams;
         private string sNewExtention;
