@@ -80,6 +80,7 @@ namespace ECBatch
                         ImageScanner ImgScanner = new ImageScanner(xml.DocumentElement.SelectSingleNode("InputParams"));
                         ImgScanner.lastConversionDate = lastConversionDate;
                         ImgScanner.sExePath = sExePath;
+                        ImgScanner.sScanPath = ECConfigurationManager.INSTANCE.GetParam("EcconvPath") + ECConfigurationManager.INSTANCE.GetParam("EcconvExe");
                         ImgScanner.DoScan(null);
 
                         XmlNode xmlNodeOutputParams = xml.SelectSingleNode("//OutputParams");
