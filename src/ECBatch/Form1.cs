@@ -871,6 +871,8 @@ namespace ECBatch
                 if(saveFileDialog1.ShowDialog() == DialogResult.OK)
                 { 
                     string sOutputFolder = this.txtOutputFolder.Text;
+                    this.OutputUseInputDirectories = this.chbOutputUseInputDirectories.Checked;
+                    this.OutputIsRecursive = this.chbOutputRecursive.Checked;
 
                     XmlDocument xDoc = new XmlDocument();
                     xDoc.LoadXml("<Templates></Templates>");
