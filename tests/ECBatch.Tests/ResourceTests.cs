@@ -59,6 +59,12 @@ namespace ECBatch.Tests
         }
 
         [Fact]
+        public void Start_ProfilesFolderIsUnderTheUsersHome()
+        {
+            Assert.Equal(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), Common.getUserFolderPath());
+        }
+
+        [Fact]
         public void OutputTypes_EachTypeForRasterInputCascadesToAColorMode()
         {
             ImageTypesOutput imageTypesOutput = new ImageTypesOutput();
