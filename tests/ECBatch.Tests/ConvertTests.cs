@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
-using System.Xml;
 using Xunit;
 
 namespace ECBatch.Tests
@@ -34,10 +33,8 @@ namespace ECBatch.Tests
 
         public static string EcconvPath()
         {
-            XmlDocument config = new XmlDocument();
-            config.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ECBatch.exe.config"));
-            return config.SelectSingleNode("//add[@key='EcconvPath']/@value").Value
-                + config.SelectSingleNode("//add[@key='EcconvExe']/@value").Value;
+            return ResourceTests.ConfigValue(AppDomain.CurrentDomain.BaseDirectory, "EcconvPath")
+                + ResourceTests.ConfigValue(AppDomain.CurrentDomain.BaseDirectory, "EcconvExe");
         }
 
         public static string WriteTif(string sPath, int iWidth, int iHeight)

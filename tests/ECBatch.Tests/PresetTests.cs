@@ -45,14 +45,6 @@ namespace ECBatch.Tests
             }
         }
 
-        private string LastConversionRun()
-        {
-            XmlDocument config = new XmlDocument();
-            config.Load(Path.Combine(sExeFolder, "ECBatch.exe.config"));
-            XmlNode node = config.SelectSingleNode("//add[@key='LastConversionRun']/@value");
-            return node == null ? "" : node.Value;
-        }
-
         private static Size ImageSize(string sPath)
         {
             using (Image image = Image.FromFile(sPath))
@@ -84,7 +76,7 @@ namespace ECBatch.Tests
             Assert.Equal(original, File.ReadAllBytes(Path.Combine(sInputFolder, "sub", "__orig_a.tif")));
             Assert.Equal(new Size(30, 20), ImageSize(sFile));
             Assert.False(File.Exists(newOutputFile));
-            Assert.NotEqual("", LastConversionRun());
+            Assert.NotEqual("", ResourceTests.ConfigValue(sExeFolder, "LastConversionRun"));
         }
 
         [Fact]
@@ -107,7 +99,7 @@ namespace ECBatch.Tests
             Assert.Equal(new Size(30, 20), ImageSize(Path.Combine(sOutputFolder, "a.jpg")));
             Assert.Equal(new Size(12, 8), ImageSize(Path.Combine(sOutputFolder, "sub", "b.jpg")));
             Assert.Equal(2, Directory.GetFiles(sOutputFolder, "*", SearchOption.AllDirectories).Length);
-            Assert.NotEqual("", LastConversionRun());
+            Assert.NotEqual("", ResourceTests.ConfigValue(sExeFolder, "LastConversionRun"));
         }
     }
 }

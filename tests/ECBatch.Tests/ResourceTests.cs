@@ -13,6 +13,15 @@ namespace ECBatch.Tests
             return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Resources", sName);
         }
 
+        // A setting of the ECBatch.exe.config in sExeFolder, "" when it isn't there
+        public static string ConfigValue(string sExeFolder, string sKey)
+        {
+            XmlDocument config = new XmlDocument();
+            config.Load(Path.Combine(sExeFolder, "ECBatch.exe.config"));
+            XmlNode node = config.SelectSingleNode("//appSettings/add[@key='" + sKey + "']/@value");
+            return node == null ? "" : node.Value;
+        }
+
         public static ImageTypesInput LoadInputTypes()
         {
             ImageTypesInput imageTypesInput = new ImageTypesInput();
@@ -48,9 +57,7 @@ namespace ECBatch.Tests
         [Fact]
         public void Start_IgnoreKeysSkipTheProgramsOwnFiles()
         {
-            XmlDocument config = new XmlDocument();
-            config.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ECBatch.exe.config"));
-            string sOriginalFilePrefix = config.SelectSingleNode("//appSettings/add[@key='OriginalFilePrefix']/@value").Value;
+            string sOriginalFilePrefix = ConfigValue(AppDomain.CurrentDomain.BaseDirectory, "OriginalFilePrefix");
 
             ImageTypesInput imageTypesInput = LoadInputTypes();
 
