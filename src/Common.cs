@@ -118,6 +118,13 @@ namespace ECBatch
             string sOriginalFilePrefix, string sTempOutFilePath, string sOriginalOutFilePath,
             List<string> listFileTypes)
         {
+            //Nothing was converted: keep the original and any earlier output
+            if (!File.Exists(sTempOutFilePath))
+            {
+                Program.AddLogMessage(sTempOutFilePath + " was not created. " + sInputFileName + " is skipped");
+                return;
+            }
+
             string sStoreOriginalFilePrefix = "";
 
             string sOutExtension = Path.GetExtension(sOriginalOutFilePath).Replace(".", "");

@@ -132,6 +132,19 @@ namespace ECBatch.Tests
         }
 
         [Fact]
+        public void RenameFiles_NothingConverted_KeepsTheOriginalAndTheEarlierRenamedOne()
+        {
+            string sFile = Path.Combine(sInputFolder, "a.tif");
+            File.WriteAllText(sFile, "original");
+            File.WriteAllText(Path.Combine(sInputFolder, OriginalFilePrefix + "a.tif"), "earlier original");
+
+            Common.RenameFiles(sFile, OriginalFilePrefix, Path.Combine(sInputFolder, "__ecba.tif"), sFile, TifFileTypes);
+
+            Assert.Equal("original", File.ReadAllText(sFile));
+            Assert.Equal("earlier original", File.ReadAllText(Path.Combine(sInputFolder, OriginalFilePrefix + "a.tif")));
+        }
+
+        [Fact]
         public void RenameFiles_SameType_RenamesTheOriginalOverAnEarlierRenamedOne()
         {
             string sFile = Path.Combine(sInputFolder, "a.tif");

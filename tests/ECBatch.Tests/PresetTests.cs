@@ -56,26 +56,36 @@ namespace ECBatch.Tests
         [Fact]
         public void ConvertPreset_ConvertsAndRenamesEachListedFile()
         {
+            string sBrokenFile = Path.Combine(sInputFolder, "0.tif");
+            File.WriteAllText(sBrokenFile, "broken");
             string sFile = ConvertTests.WriteTif(Path.Combine(sInputFolder, "sub", "a.tif"), 30, 20);
+            string sUpperCaseFile = ConvertTests.WriteTif(Path.Combine(sInputFolder, "B.TIF"), 16, 8);
             byte[] original = File.ReadAllBytes(sFile);
-            string newOutputFile;
-            string oldOutputFile;
-            string sParams = Common.GetParams("-format tif -compress lzw -stitch -colormode rgb ", sFile, sOutputFolder,
-                sInputFolder, true, true, "tif", out newOutputFile, out oldOutputFile);
             XmlDocument xDoc = new XmlDocument();
-            xDoc.LoadXml("<Templates from=\"tif\" to=\"tif\"><Images><Image /></Images></Templates>");
-            XmlNode image = xDoc.SelectSingleNode("//Image");
-            Common.SetTextAttribute(image, "TempOutFilePath", newOutputFile);
-            Common.SetTextAttribute(image, "OriginalOutFilePath", oldOutputFile);
-            Common.SetTextAttribute(image, "params", sParams);
-            Common.SetTextAttribute(image, "InputFileName", sFile);
+            xDoc.LoadXml("<Templates from=\"tif\" to=\"tif\"><Images /></Templates>");
+            foreach (string sInputFile in new[] { sBrokenFile, sFile, sUpperCaseFile })
+            {
+                string newOutputFile;
+                string oldOutputFile;
+                string sParams = Common.GetParams("-format tif -compress lzw -stitch -colormode rgb ", sInputFile, sOutputFolder,
+                    sInputFolder, true, true, "tif", out newOutputFile, out oldOutputFile);
+                XmlNode image = xDoc.DocumentElement.FirstChild.AppendChild(xDoc.CreateElement("Image"));
+                Common.SetTextAttribute(image, "TempOutFilePath", newOutputFile);
+                Common.SetTextAttribute(image, "OriginalOutFilePath", oldOutputFile);
+                Common.SetTextAttribute(image, "params", sParams);
+                Common.SetTextAttribute(image, "InputFileName", sInputFile);
+            }
             xDoc.Save(Path.Combine(sFolder, "later.prm"));
 
             RunECBatch(Path.Combine(sFolder, "later.prm"));
 
+            // A file the converter can't read stays as it is, and the files after it are converted
+            Assert.Equal("broken", File.ReadAllText(sBrokenFile));
             Assert.Equal(original, File.ReadAllBytes(Path.Combine(sInputFolder, "sub", "__orig_a.tif")));
             Assert.Equal(new Size(30, 20), ImageSize(sFile));
-            Assert.False(File.Exists(newOutputFile));
+            Assert.False(File.Exists(Path.Combine(sInputFolder, "sub", "__ecba.tif")));
+            Assert.True(File.Exists(Path.Combine(sInputFolder, "__orig_B.TIF")));
+            Assert.Equal(new Size(16, 8), ImageSize(Path.Combine(sInputFolder, "B.tif")));
             Assert.NotEqual("", ResourceTests.ConfigValue(sExeFolder, "LastConversionRun"));
         }
 

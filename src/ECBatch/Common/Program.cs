@@ -127,7 +127,7 @@ namespace ECBatch
                             string sOriginalFilePath = Common.GetTextAttribute(xmlImageNodes[i], "OriginalOutFilePath");
                             Common.ConvertFile(sExePath, sInputFile);
                             List<string> oldExtensionsList = new List<string>();
-                            string sOldExtension = Path.GetExtension(sOutFile).Replace(".", "");
+                            string sOldExtension = Path.GetExtension(sOutFile).Replace(".", "").ToLower();
                             oldExtensionsList.Add(sOldExtension);
                             Common.RenameFiles(sOutFile, sOriginalPrefix, sOutFileWithDir, sOriginalFilePath, oldExtensionsList);
                         }
