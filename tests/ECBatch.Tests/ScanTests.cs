@@ -82,27 +82,34 @@ namespace ECBatch.Tests
         public void Scan_MinFileSize_CountsWithAdvancedSettingsOnly()
         {
             WriteFile("big.tif", 2 * 1024 * 1024);
+            WriteFile("half.tif", 768 * 1024);
             ImageScanner scanner = CreateScanner();
             scanner.MinFileSize = 1;
 
-            Assert.Equal(3, ScannedNames(scanner).Length);
+            Assert.Equal(4, ScannedNames(scanner).Length);
 
             scanner.UseAdvancedSettings = true;
             scanner.dtFiles.Rows.Clear();
             Assert.Equal(new[] { "big.tif" }, ScannedNames(scanner));
+
+            scanner.MinFileSize = 0.5;
+            scanner.dtFiles.Rows.Clear();
+            Assert.Equal(new[] { "big.tif", "half.tif" }, ScannedNames(scanner));
         }
 
         [Fact]
         public void Scan_DateRange_KeepsFilesModifiedBetweenAfterAndBefore()
         {
             File.SetLastWriteTime(Path.Combine(sInputFolder, "a.tif"), new DateTime(2020, 1, 1));
+            WriteFile("d.tif", 10);
+            File.SetLastWriteTime(Path.Combine(sInputFolder, "d.tif"), new DateTime(2020, 2, 1, 10, 0, 0));
             ImageScanner scanner = CreateScanner();
             scanner.UseAdvancedSettings = true;
             scanner.currDateFilterType = DateFilterType.GetDateFilterTypeFromName("Modification Date");
             scanner.dAfter = new DateTime(2019, 12, 1);
             scanner.dBefore = new DateTime(2020, 2, 1);
 
-            Assert.Equal(new[] { "a.tif" }, ScannedNames(scanner));
+            Assert.Equal(new[] { "a.tif", "d.tif" }, ScannedNames(scanner));
         }
 
         [Fact]

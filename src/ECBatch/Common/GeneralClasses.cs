@@ -427,7 +427,7 @@ namespace ECBatch
 
         private Boolean CheckDate(DateTime dateToBeChecked)
         {
-            if ((dateToBeChecked > dBefore) || (dateToBeChecked < dAfter))
+            if ((dateToBeChecked.Date > dBefore.Date) || (dateToBeChecked.Date < dAfter.Date))
             {
                 return false;
             }
@@ -441,7 +441,7 @@ namespace ECBatch
             if (UseAdvancedSettings)
             {
                 //check filesize
-                if (MinFileSize > 0 && file.Length / 1024 / 1024 < MinFileSize)
+                if (MinFileSize > 0 && file.Length / 1024.0 / 1024.0 < MinFileSize)
                 {
                     isOk = false;
                     Program.AddLogMessage("File is not OK. File size is not greater than " + MinFileSize + "Mb");
@@ -456,7 +456,7 @@ namespace ECBatch
                     isCorrectDate = CheckDate(file.CreationTime);
                     if (!isCorrectDate)
                     {
-                        Program.AddLogMessage("File is not OK. File modification date " + file.CreationTime.ToString(Common.LastConversionDateFormat) + " is out of range");
+                        Program.AddLogMessage("File is not OK. File creation date " + file.CreationTime.ToString(Common.LastConversionDateFormat) + " is out of range");
                     }
                 }
                 else
@@ -638,8 +638,8 @@ namespace ECBatch
                                     }
                                     catch (Exception ex)
                                     {
-                                        MessageBox.Show(ex.Message + ".\r\nFile: " + sExePath + "\r\nPlease check configuration.");
-                                        Program.AddLogMessage(ex.Message + ".\r\nFile: " + sExePath + "\r\nPlease check configuration.");
+                                        MessageBox.Show(ex.Message + ".\r\nFile: " + sScanPath + "\r\nPlease check configuration.");
+                                        Program.AddLogMessage(ex.Message + ".\r\nFile: " + sScanPath + "\r\nPlease check configuration.");
                                         if (callback != null)
                                         {
                                             if (callback != null)
