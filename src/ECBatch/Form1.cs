@@ -1072,7 +1072,10 @@ namespace ECBatch
             if (ImageScanner1 != null)
             {
                 changeOutputConversationTypesIfNeed();
-                setCGMResolution();
+                if (!Common.isEcgraphxUsage(listImageTypes.Text, ddlImageTypesOutput.Text))
+                {
+                    setCGMResolution();
+                }
             }
 
         }
