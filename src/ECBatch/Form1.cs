@@ -62,7 +62,7 @@ namespace ECBatch
         private Label label14;
         private Label label13;
         private Label lblResolution;
-        private Button button1;
+        private Button btnConvertLater;
         private Button viewEcconvParams;
         private Button btnDeselectAll;
         private Button btnSelectAllRows;
@@ -859,7 +859,7 @@ namespace ECBatch
 
         private ImageScanner ImageScanner1;
 
-        private void button1_Click(object sender, System.EventArgs e)
+        private void btnConvertLater_Click(object sender, System.EventArgs e)
         {
             try
             {
@@ -986,7 +986,7 @@ namespace ECBatch
 
         List<String> paramsList = new List<String>();
 
-        private void button2_Click(object sender, EventArgs e)
+        private void btnScanConvertLater_Click(object sender, EventArgs e)
         {
             try{
                 SaveFileDialog saveFileDialog1 = new SaveFileDialog();
@@ -1208,7 +1208,7 @@ namespace ECBatch
 			this.label7 = new System.Windows.Forms.Label();
 			this.btnScanConvertLater = new System.Windows.Forms.Button();
 			this.viewEcconvParams = new System.Windows.Forms.Button();
-			this.button1 = new System.Windows.Forms.Button();
+			this.btnConvertLater = new System.Windows.Forms.Button();
 			this.btnConvert = new System.Windows.Forms.Button();
 			this.btnSelectOutputFolder = new System.Windows.Forms.Button();
 			this.txtOutputFolder = new System.Windows.Forms.TextBox();
@@ -1633,7 +1633,7 @@ namespace ECBatch
 			this.groupBox2.Controls.Add(this.label7);
 			this.groupBox2.Controls.Add(this.btnScanConvertLater);
 			this.groupBox2.Controls.Add(this.viewEcconvParams);
-			this.groupBox2.Controls.Add(this.button1);
+			this.groupBox2.Controls.Add(this.btnConvertLater);
 			this.groupBox2.Controls.Add(this.btnConvert);
 			this.groupBox2.Controls.Add(this.btnSelectOutputFolder);
 			this.groupBox2.Controls.Add(this.txtOutputFolder);
@@ -1890,7 +1890,7 @@ namespace ECBatch
 			this.btnScanConvertLater.TabIndex = 7;
 			this.btnScanConvertLater.Text = "Scan and Convert Later";
 			this.btnScanConvertLater.UseVisualStyleBackColor = true;
-			this.btnScanConvertLater.Click += new System.EventHandler(this.button2_Click);
+			this.btnScanConvertLater.Click += new System.EventHandler(this.btnScanConvertLater_Click);
 			// 
 			// viewEcconvParams
 			// 
@@ -1903,16 +1903,16 @@ namespace ECBatch
 			this.viewEcconvParams.UseVisualStyleBackColor = true;
 			this.viewEcconvParams.Click += new System.EventHandler(this.viewEcconvParams_Click);
 			// 
-			// button1
+			// btnConvertLater
 			// 
-			this.button1.Font = new System.Drawing.Font("Tahoma", 12F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(204)));
-			this.button1.Location = new System.Drawing.Point(486, 225);
-			this.button1.Name = "button1";
-			this.button1.Size = new System.Drawing.Size(197, 57);
-			this.button1.TabIndex = 7;
-			this.button1.Text = "Convert Later";
-			this.button1.UseVisualStyleBackColor = true;
-			this.button1.Click += new System.EventHandler(this.button1_Click);
+			this.btnConvertLater.Font = new System.Drawing.Font("Tahoma", 12F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(204)));
+			this.btnConvertLater.Location = new System.Drawing.Point(486, 225);
+			this.btnConvertLater.Name = "btnConvertLater";
+			this.btnConvertLater.Size = new System.Drawing.Size(197, 57);
+			this.btnConvertLater.TabIndex = 7;
+			this.btnConvertLater.Text = "Convert Later";
+			this.btnConvertLater.UseVisualStyleBackColor = true;
+			this.btnConvertLater.Click += new System.EventHandler(this.btnConvertLater_Click);
 			// 
 			// btnConvert
 			// 
