@@ -197,19 +197,19 @@ namespace ECBatch
         private void fillProfilesComboBox()
         {
             string[] clients = Directory.GetFiles(_profilesFolder, "*.eco");
-            List<String> prolies = new List<string>();
+            List<String> profiles = new List<string>();
 
             foreach (String client in clients)
             {
                 String name = Path.GetFileName(client);
                 if (!name.StartsWith("easycopy_default"))
                 {
-                    prolies.Add(name.Substring(0, name.Length - 4));
+                    profiles.Add(name.Substring(0, name.Length - 4));
                 }
             }
 
             this.ddlProfile.Items.Add("None");
-            this.ddlProfile.Items.AddRange(prolies.ToArray());
+            this.ddlProfile.Items.AddRange(profiles.ToArray());
             if (this.ddlProfile.Items.Count > 0)
             {
                 this.ddlProfile.SelectedIndex = 0;
@@ -771,8 +771,8 @@ namespace ECBatch
                 result.Append(tmp.GetEcconvTagForParam("ColorDepth") + " " + GetIntValueFromCombobox(this.ddlColorDepth) + " ");
             }
             
-            string typeOutputValue = listImageTypes.Text;
-            if (this.ddlResolution.Enabled && !typeOutputValue.Equals("cgm"))
+            string typeInput = listImageTypes.Text;
+            if (this.ddlResolution.Enabled && !typeInput.Equals("cgm"))
             {
                 result.Append(tmp.GetEcconvTagForParam("Resolution") + " " + GetIntValueFromCombobox(this.ddlResolution) + " ");
             }
@@ -816,12 +816,12 @@ namespace ECBatch
             string sOut = CollectParams(out this.sNewExtention);
             
             string sIsResolutionValue = dRow.Cells["Resolution"].Value.ToString();
-            string typeOutputValue = listImageTypes.Text;
+            string typeInput = listImageTypes.Text;
             
             // For CGM input and non-vector output, 
             // if no image dpi was determined add to command "-res <abstractResolutionSliderValue>"
             // else command will contain value "-res <ddlResolution>"
-            if (typeOutputValue.Equals("cgm") && !Common.isEcgraphxUsage(listImageTypes.Text, ddlImageTypesOutput.Text))
+            if (typeInput.Equals("cgm") && !Common.isEcgraphxUsage(listImageTypes.Text, ddlImageTypesOutput.Text))
             {
                 if (sIsResolutionValue.Equals(RESOLUTION_NULL_KEY))
                 {
@@ -885,19 +885,17 @@ namespace ECBatch
                     {
                         string sFile = dataGridView1.SelectedRows[i].Cells["FullFileName"].Value.ToString();
 
-                        ImageTypeInput ImageType = ImageScanner1.InputImageType;
-
                         DataGridViewRow row = dataGridView1.SelectedRows[i];
 
                         string newOutputFile = "";
                         string oldOutputFile = "";
                         string sParams = Common.GetParams(CollectParams(row), sFile, sOutputFolder, ImageScanner1._sInputDirectory, this.OutputUseInputDirectories, this.OutputIsRecursive, sNewExtention, out newOutputFile, out oldOutputFile);
 
-                        XmlNode images = root.AppendChild(xDoc.CreateElement("Image"));
-                        Common.SetTextAttribute(images, "TempOutFilePath", newOutputFile);
-                        Common.SetTextAttribute(images, "OriginalOutFilePath", oldOutputFile);
-                        Common.SetTextAttribute(images, "params", sParams);
-                        Common.SetTextAttribute(images, "InputFileName", sFile);
+                        XmlNode image = root.AppendChild(xDoc.CreateElement("Image"));
+                        Common.SetTextAttribute(image, "TempOutFilePath", newOutputFile);
+                        Common.SetTextAttribute(image, "OriginalOutFilePath", oldOutputFile);
+                        Common.SetTextAttribute(image, "params", sParams);
+                        Common.SetTextAttribute(image, "InputFileName", sFile);
                     }
                     xDoc.Save(saveFileDialog1.FileName);
                 }

@@ -121,15 +121,15 @@ namespace ECBatch
                         ECConfigurationManager.INSTANCE.SaveConfigParam("LastConversionRun", DateTime.Now.ToString(Common.LastConversionDateFormat, Common.CurrCultureInfo));
                         for (int i = 0; i < xmlImageNodes.Count; i++)
                         {
-                            string sInputFile = Common.GetTextAttribute(xmlImageNodes[i], "params");
-                            string sOutFile = Common.GetTextAttribute(xmlImageNodes[i], "InputFileName");
+                            string sParams = Common.GetTextAttribute(xmlImageNodes[i], "params");
+                            string sInputFile = Common.GetTextAttribute(xmlImageNodes[i], "InputFileName");
                             string sOutFileWithDir = Common.GetTextAttribute(xmlImageNodes[i], "TempOutFilePath");
                             string sOriginalFilePath = Common.GetTextAttribute(xmlImageNodes[i], "OriginalOutFilePath");
-                            Common.ConvertFile(sExePath, sInputFile);
+                            Common.ConvertFile(sExePath, sParams);
                             List<string> oldExtensionsList = new List<string>();
-                            string sOldExtension = Path.GetExtension(sOutFile).Replace(".", "").ToLower();
+                            string sOldExtension = Path.GetExtension(sInputFile).Replace(".", "").ToLower();
                             oldExtensionsList.Add(sOldExtension);
-                            Common.RenameFiles(sOutFile, sOriginalPrefix, sOutFileWithDir, sOriginalFilePath, oldExtensionsList);
+                            Common.RenameFiles(sInputFile, sOriginalPrefix, sOutFileWithDir, sOriginalFilePath, oldExtensionsList);
                         }
                         AddLogMessage("Converting of " + xmlImageNodes.Count + " files finished");
 
