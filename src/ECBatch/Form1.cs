@@ -123,7 +123,7 @@ namespace ECBatch
 
                 try
                 {
-                    LastConvertionDate = DateTime.ParseExact(ECConfigurationManager.INSTANCE.GetParam("LastConversionRun"), Common.LastConversionDateFormat, new System.Globalization.CultureInfo("en-Us"));
+                    LastConvertionDate = DateTime.ParseExact(ECConfigurationManager.INSTANCE.GetParam("LastConversionRun"), Common.LastConversionDateFormat, Common.CurrCultureInfo);
                 }
                 catch
                 {

@@ -44,7 +44,7 @@ namespace ECBatch
                     DateTime lastConversionDate = DateTime.MinValue;
                     try
                     {
-                        lastConversionDate = DateTime.ParseExact(ECConfigurationManager.INSTANCE.GetParam("LastConversionRun"), Common.LastConversionDateFormat, new System.Globalization.CultureInfo("en-Us"));
+                        lastConversionDate = DateTime.ParseExact(ECConfigurationManager.INSTANCE.GetParam("LastConversionRun"), Common.LastConversionDateFormat, Common.CurrCultureInfo);
                     }
                     catch
                     {
