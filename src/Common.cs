@@ -125,18 +125,15 @@ namespace ECBatch
                 return;
             }
 
-            string sStoreOriginalFilePrefix = "";
-
             string sOutExtension = Path.GetExtension(sOriginalOutFilePath).Replace(".", "");
             bool bReadonlyInput = false;
             string sOriginaOutFileRename = "";
 
             if (listFileTypes.Contains(sOutExtension))
             {
-                sStoreOriginalFilePrefix = sOriginalFilePrefix;
                 sOriginaOutFileRename = Path.Combine(
                         Path.GetDirectoryName(sInputFileName),
-                        sStoreOriginalFilePrefix + Path.GetFileName(sInputFileName));
+                        sOriginalFilePrefix + Path.GetFileName(sInputFileName));
 
                 bReadonlyInput = false;
 

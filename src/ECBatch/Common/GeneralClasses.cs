@@ -642,10 +642,7 @@ namespace ECBatch
                                         Program.AddLogMessage(ex.Message + ".\r\nFile: " + sScanPath + "\r\nPlease check configuration.");
                                         if (callback != null)
                                         {
-                                            if (callback != null)
-                                            {
-                                                callback.End();
-                                            }
+                                            callback.End();
                                         }
                                         return;
                                     }
@@ -678,8 +675,7 @@ namespace ECBatch
                                     }
 
 
-                                    ImageFileInfo ImgFI = new ImageFileInfo();
-                                    ImgFI = GetImageInfoFromOutput(sOutput);
+                                    ImageFileInfo ImgFI = GetImageInfoFromOutput(sOutput);
 
                                     ImgFI.FileName = GetFileName(fis[i], di);
                                     ImgFI.FullFileName = fis[i].FullName;
@@ -733,10 +729,7 @@ namespace ECBatch
             {
                 if (callback != null)
                 {
-                    if (callback != null)
-                    {
-                        callback.End();
-                    }
+                    callback.End();
                 }
             }
         }
