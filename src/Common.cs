@@ -127,30 +127,30 @@ namespace ECBatch
 
             string sOutExtension = Path.GetExtension(sOriginalOutFilePath).Replace(".", "");
             bool bReadonlyInput = false;
-            string sOriginaOutFileRename = "";
+            string sOriginalFileRename = "";
 
             if (listFileTypes.Contains(sOutExtension))
             {
-                sOriginaOutFileRename = Path.Combine(
+                sOriginalFileRename = Path.Combine(
                         Path.GetDirectoryName(sInputFileName),
                         sOriginalFilePrefix + Path.GetFileName(sInputFileName));
 
                 bReadonlyInput = false;
 
                 //Try to delete that file if it already exist
-                if (File.Exists(sOriginaOutFileRename))
+                if (File.Exists(sOriginalFileRename))
                 {
-                    Program.AddLogMessage(sOriginaOutFileRename + " exists");
+                    Program.AddLogMessage(sOriginalFileRename + " exists");
                     try
                     {
-                        Program.AddLogMessage("Deleting " + sOriginaOutFileRename);
-                        File.Delete(sOriginaOutFileRename);
+                        Program.AddLogMessage("Deleting " + sOriginalFileRename);
+                        File.Delete(sOriginalFileRename);
                     }
                     catch (Exception)
                     {
                         //If that file is readonly then skip this
                         bReadonlyInput = true;
-                        Program.AddLogMessage(sOriginaOutFileRename + " is read only. " + 
+                        Program.AddLogMessage(sOriginalFileRename + " is read only. " + 
                             sInputFileName + " is skipped");
                     }
                 }
@@ -166,10 +166,10 @@ namespace ECBatch
                     Program.AddLogMessage(sOriginalOutFilePath + " exist");
                     if (sOriginalOutFilePath.ToLower() == sInputFileName.ToLower())
                     {
-                        Program.AddLogMessage("Moving " + sInputFileName + " to " + sOriginaOutFileRename);
-                        File.Move(sInputFileName, sOriginaOutFileRename);
+                        Program.AddLogMessage("Moving " + sInputFileName + " to " + sOriginalFileRename);
+                        File.Move(sInputFileName, sOriginalFileRename);
 
-                        sOriginaOutFileRename = "";
+                        sOriginalFileRename = "";
                     }
                     else
                     {
@@ -191,10 +191,10 @@ namespace ECBatch
                 Program.AddLogMessage("Moving " + sTempOutFilePath + " to " + sOriginalOutFilePath);
                 File.Move(sTempOutFilePath, sOriginalOutFilePath);
 
-                if (sOriginaOutFileRename != "")
+                if (sOriginalFileRename != "")
                 {
-                    Program.AddLogMessage("Moving " + sInputFileName + " to " + sOriginaOutFileRename);
-                    File.Move(sInputFileName, sOriginaOutFileRename);
+                    Program.AddLogMessage("Moving " + sInputFileName + " to " + sOriginalFileRename);
+                    File.Move(sInputFileName, sOriginalFileRename);
                 }
             }
             else
