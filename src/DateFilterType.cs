@@ -4,20 +4,20 @@ namespace ECBatch
     //Therefore cannot use enum
     public class DateFilterType
     {
-        enumDateFilterType _sValue;
+        enumDateFilterType _value;
         string _sDisplayName = "";
 
         public DateFilterType(string DisplayName, enumDateFilterType Value)
         {
             _sDisplayName = DisplayName;
-            _sValue = Value;
+            _value = Value;
         }
 
         public enumDateFilterType Value
         {
             get
             {
-                return _sValue;
+                return _value;
             }
         }
 
