@@ -4,7 +4,7 @@ using System.Xml;
 namespace ECBatch
 {
     /// <summary>
-    /// This class is used for read Tags.xml i.e. all the output raster types that lead to Format parmas in Filepair
+    /// This class is used for read ImageTypesOutput.xml i.e. all the output raster types that lead to Format parmas in Filepair
     /// </summary>
     class ImageTypesOutput
     {
