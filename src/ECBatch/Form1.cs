@@ -621,7 +621,7 @@ namespace ECBatch
                             currRowToDelete = row;
                             this.dataGridView1.Invoke((MethodInvoker)delegate()
                             {
-                                RemoveRowFormDGV();
+                                RemoveRowFromDGV();
                             });
                         }
                         catch (Exception ex)
@@ -672,7 +672,7 @@ namespace ECBatch
             }
         }
 
-        protected void RemoveRowFormDGV(){
+        protected void RemoveRowFromDGV(){
             try
             {
                 dataGridView1.Rows.Remove(currRowToDelete);
@@ -1069,7 +1069,7 @@ namespace ECBatch
         {
             if (ImageScanner1 != null)
             {
-                changeOutputConversationTypesIfNeed();
+                changeOutputConversionTypesIfNeed();
                 if (!Common.isEcgraphxUsage(listImageTypes.Text, ddlImageTypesOutput.Text))
                 {
                     setCGMResolution();
@@ -1088,7 +1088,7 @@ namespace ECBatch
             
         }
 
-        private void changeOutputConversationTypesIfNeed()
+        private void changeOutputConversionTypesIfNeed()
         {
              
             string typeInput = listImageTypes.Text;
