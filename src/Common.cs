@@ -125,7 +125,7 @@ namespace ECBatch
                 return;
             }
 
-            string sOutExtension = Path.GetExtension(sOriginalOutFilePath).Replace(".", "");
+            string sOutExtension = Path.GetExtension(sOriginalOutFilePath).Replace(".", "").ToLower();
             bool bReadonlyInput = false;
             string sOriginalFileRename = "";
 
