@@ -6,6 +6,7 @@ using System.Diagnostics;
 using System.Windows.Forms;
 using System.Collections.Specialized;
 using System.Data;
+using System.Threading.Tasks;
 
 
 namespace ECBatch
@@ -634,24 +635,21 @@ namespace ECBatch
                                     try
                                     {
                                         ExternalProcess.Start();
-                                        ExternalProcess.WaitForExit();
                                     }
                                     catch (Exception ex)
                                     {
                                         MessageBox.Show(ex.Message + ".\r\nFile: " + sScanPath + "\r\nPlease check configuration.");
                                         Program.AddLogMessage(ex.Message + ".\r\nFile: " + sScanPath + "\r\nPlease check configuration.");
-                                        if (callback != null)
-                                        {
-                                            callback.End();
-                                        }
                                         return;
                                     }
 
                                     StreamReader srOutput = ExternalProcess.StandardOutput;
                                     StreamReader srError = ExternalProcess.StandardError;
 
+                                    Task<string> errReadTask = srError.ReadToEndAsync();
                                     String sOutput = srOutput.ReadToEnd();
-                                    String sError = srError.ReadToEnd();
+                                    String sError = errReadTask.Result;
+                                    ExternalProcess.WaitForExit();
 
                                     ExternalProcess.Close();
 
