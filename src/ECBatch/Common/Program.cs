@@ -74,6 +74,7 @@ namespace ECBatch
                     AddLogMessage(sType);
                     string sExePath = Common.getExePath(sFrom, sTo);
                     //5. call conversion exe
+                    string sConversionRun = DateTime.Now.ToString(Common.LastConversionDateFormat, Common.CurrCultureInfo);
                     if (sType.ToLower() == "scanandconvert")
                     {
                         AddLogMessage("Starting to scan images for preset file: " + sInputFileName);
@@ -93,8 +94,6 @@ namespace ECBatch
 
                         AddLogMessage("Starting to convert images for preset file: " + sInputFileName);
 
-                        ECConfigurationManager.INSTANCE.SaveConfigParam("LastConversionRun", DateTime.Now.ToString(Common.LastConversionDateFormat, Common.CurrCultureInfo));
-
                         foreach (DataRow dr in ImgScanner.dtFiles.Rows)
                         {
                             string sInputFile = dr["FullFileName"].ToString();
@@ -111,6 +110,7 @@ namespace ECBatch
                             Common.RenameFiles(sInputFile, sOriginalPrefix, sOutFileWithDir,
                                          sOriginalFilePath, IT.FileTypes);
                         }
+                        ECConfigurationManager.INSTANCE.SaveConfigParam("LastConversionRun", sConversionRun);
                     }
                     else
                     {
@@ -118,7 +118,6 @@ namespace ECBatch
                         //6. convert images by files node, not directory node
                         XmlNodeList xmlImageNodes = xml.SelectNodes("//Image");
 
-                        ECConfigurationManager.INSTANCE.SaveConfigParam("LastConversionRun", DateTime.Now.ToString(Common.LastConversionDateFormat, Common.CurrCultureInfo));
                         for (int i = 0; i < xmlImageNodes.Count; i++)
                         {
                             string sParams = Common.GetTextAttribute(xmlImageNodes[i], "params");
@@ -131,6 +130,7 @@ namespace ECBatch
                             oldExtensionsList.Add(sOldExtension);
                             Common.RenameFiles(sInputFile, sOriginalPrefix, sOutFileWithDir, sOriginalFilePath, oldExtensionsList);
                         }
+                        ECConfigurationManager.INSTANCE.SaveConfigParam("LastConversionRun", sConversionRun);
                         AddLogMessage("Converting of " + xmlImageNodes.Count + " files finished");
 
 
@@ -138,7 +138,9 @@ namespace ECBatch
                 }
                 catch (Exception ex)
                 {
+                    AddLogMessage(ex.Message);
                     AddLogMessage(ex.StackTrace);
+                    MessageBox.Show(ex.Message);
                 }
             }
             else
