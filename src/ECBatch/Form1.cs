@@ -559,18 +559,22 @@ namespace ECBatch
             {
                 try
                 {
-                    int CountRows = dataGridView1.SelectedRows.Count;
-                    callback.Begin(0, CountRows);
-
-                    string sOutputFolder = this.txtOutputFolder.Text;
+                    int CountRows = 0;
+                    string sOutputFolder = "";
 
                     SortedList<string, DataGridViewRow> sortedRows = new SortedList<string, DataGridViewRow>();
-                    for (int i = 0; i < CountRows; i++)
+                    this.dataGridView1.Invoke((MethodInvoker)delegate()
                     {
-                        DataGridViewRow row = dataGridView1.SelectedRows[i];
-                        string sFile = row.Cells["FullFileName"].Value.ToString();
-                        sortedRows.Add(sFile, row);
-                    }
+                        CountRows = dataGridView1.SelectedRows.Count;
+                        sOutputFolder = this.txtOutputFolder.Text;
+                        for (int i = 0; i < CountRows; i++)
+                        {
+                            DataGridViewRow row = dataGridView1.SelectedRows[i];
+                            string sFile = row.Cells["FullFileName"].Value.ToString();
+                            sortedRows.Add(sFile, row);
+                        }
+                    });
+                    callback.Begin(0, CountRows);
 
                     for (int i = 0; i < sortedRows.Count; i++)
                     {
